@@ -10,6 +10,7 @@ using Dial.PlugIns.Standard.Offline.Controller;
 using Dial.PlugIns.Standard.Offline.DataAccess;
 using Dial.PlugInComponents.Model;
 using Structure;
+using Article = Dial.PlugInComponents.Model.Article;
 
 namespace Dial.PlugIns.Standard.Offline.ViewModel
 {
