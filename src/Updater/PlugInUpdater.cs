@@ -14,6 +14,7 @@ using Dial.PlugIns.Standard.Offline.Controller;
 using Dial.PlugIns.Standard.Offline.DataAccess;
 using Structure;
 using Application = System.Windows.Forms.Application;
+using File = System.IO.File;
 using MessageBox = System.Windows.MessageBox;
 
 namespace Dial.PlugIns.Standard.Offline.Updater

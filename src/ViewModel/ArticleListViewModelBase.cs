@@ -145,11 +145,11 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
                     {
                         // Without a label, the first article with that node id is taken. First
                         // throws if none matches, which stops the remaining sends.
-                        var article = articleIdentifier.DatabaseLabel != null
+                        var articleToSend = articleIdentifier.DatabaseLabel != null
                             ? _databaseAccess.Articles.First(a => a.NodeId == articleIdentifier.ArticleId && a.Database.Label.Equals(articleIdentifier.DatabaseLabel))
                             : _databaseAccess.Articles.First(a => a.NodeId == articleIdentifier.ArticleId);
 
-                        SendToDIalux(article);
+                        SendToDIalux(articleToSend);
                     }
                 }
             }
