@@ -45,6 +45,8 @@ namespace Dial.PlugIns.Standard.Offline.View
             // DataContext, so this copy lets its bindings reach the view model.
             var menu = sender as ContextMenu;
             menu.DataContext = DataContext;
+            // The export commands act on the articles stored by this command: the selected rows.
+            (DataContext as ArticleListViewModelBase)?.ContextMenuOpenedCommand.Execute(ArticleList.SelectedItems);
         }
 
         private void ArticleList_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -55,6 +57,15 @@ namespace Dial.PlugIns.Standard.Offline.View
             {
                 ArticleList.ScrollIntoView(ArticleList.SelectedItem);
             }
+
+            // The view model enables the article page button for exactly one selected row.
+            (DataContext as ArticleListDataGridViewModel)?.SelectionChangedCommand.Execute(ArticleList.SelectedItems);
+        }
+
+        private void ArticleList_OnSorting(object sender, DataGridSortingEventArgs e)
+        {
+            // The grid sorts itself; the view model only learns that it did.
+            (DataContext as ArticleListDataGridViewModel)?.ListSortingCommand.Execute(null);
         }
 
         private void ArticleList_OnAutoGeneratingColumn(object sender, DataGridAutoGeneratingColumnEventArgs e)

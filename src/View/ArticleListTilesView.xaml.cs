@@ -1,5 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
+using Dial.PlugIns.Standard.Offline.Model;
+using Dial.PlugIns.Standard.Offline.ViewModel;
 
 namespace Dial.PlugIns.Standard.Offline.View
 {
@@ -41,6 +44,20 @@ namespace Dial.PlugIns.Standard.Offline.View
             // The popup menu does not inherit the tile's DataContext, so it is copied here.
             var menu = sender as ContextMenu;
             menu.DataContext = DataContext;
+            // The export commands act on the articles stored by this command: here the tile's.
+            var tile = (menu.PlacementTarget as FrameworkElement)?.DataContext as ExtendedResultListArticle;
+            (DataContext as ArticleListViewModelBase)?.ContextMenuOpenedCommand.Execute(tile?.BaseArticle);
+        }
+
+        private void Tile_OnMouseEnter(object sender, MouseEventArgs e)
+        {
+            // The hovered tile's ExtendedResultListArticle is passed on unchanged.
+            (DataContext as ArticleListTilesViewModel)?.MouseEnterCommand.Execute(((FrameworkElement)sender).DataContext);
+        }
+
+        private void Tile_OnMouseLeave(object sender, MouseEventArgs e)
+        {
+            (DataContext as ArticleListTilesViewModel)?.MouseLeaveCommand.Execute(((FrameworkElement)sender).DataContext);
         }
 
 

@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using Dial.PlugIns.Standard.Offline.ViewModel;
 
 namespace Dial.PlugIns.Standard.Offline.View
 {
@@ -16,6 +17,22 @@ namespace Dial.PlugIns.Standard.Offline.View
         {
             // InitializeComponent loads the XAML; SwitchViewButton stays null until it has run.
             InitializeComponent();
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Re-sorts the list when the sort order changes after the view has loaded; the selection
+        /// set by the binding while the view is built is skipped.
+        /// </summary>
+        private void SortComboBox_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (((ComboBox)sender).IsLoaded)
+            {
+                (DataContext as ArticleSearchViewModel)?.SortArticleListCommand.Execute(null);
+            }
         }
 
         #endregion

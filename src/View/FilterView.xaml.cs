@@ -1,6 +1,9 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
 
 namespace Dial.PlugIns.Standard.Offline.View
 {
@@ -39,6 +42,35 @@ namespace Dial.PlugIns.Standard.Offline.View
                 DynamicResetButton.Visibility = Visibility.Visible;
                 FixedResetButton.Visibility = Visibility.Collapsed;
             }
+        }
+
+        /// <summary>
+        /// Runs the command in the sender's Tag: a multi-select list passes its selected items as a
+        /// List&lt;object&gt; (the view model casts to IList&lt;object&gt;), a combo box its selected
+        /// item. Changes while the selector is not loaded come from building the view and are
+        /// skipped.
+        /// </summary>
+        private void Selector_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var selector = (Selector)sender;
+            if (!selector.IsLoaded || !(selector.Tag is ICommand command))
+            {
+                return;
+            }
+
+            var parameter = selector is ListBox listBox && listBox.SelectionMode != SelectionMode.Single
+                ? listBox.SelectedItems.Cast<object>().ToList()
+                : selector.SelectedItem;
+            command.Execute(parameter);
+        }
+
+        /// <summary>
+        /// The sliders write their values to the view model while they move; the search in the
+        /// Tag's command runs once the mouse is released.
+        /// </summary>
+        private void RangeSlider_OnPreviewMouseUp(object sender, MouseButtonEventArgs e)
+        {
+            ((sender as FrameworkElement)?.Tag as ICommand)?.Execute(null);
         }
 
         #endregion

@@ -1,4 +1,6 @@
 using System.Windows.Controls;
+using System.Windows.Input;
+using Dial.PlugIns.Standard.Offline.ViewModel;
 
 namespace Dial.PlugIns.Standard.Offline.View
 {
@@ -16,6 +18,19 @@ namespace Dial.PlugIns.Standard.Offline.View
         {
             // InitializeComponent loads the XAML; SearchTextBox stays null until it has run.
             InitializeComponent();
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Runs the text search command with the box's text on every key press; the view model
+        /// searches only while Return is down.
+        /// </summary>
+        private void SearchTextBox_OnKeyDown(object sender, KeyEventArgs e)
+        {
+            (DataContext as NavigationFrameViewModel)?.TextSearchCommand.Execute(SearchTextBox.Text);
         }
 
         #endregion
