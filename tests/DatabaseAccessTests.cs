@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Dial.PlugIns.Models;
 using Dial.PlugIns.Standard.Offline.DataAccess;
 using Dial.PlugIns.Standard.Offline.Model;
 using Xunit;
@@ -33,6 +34,31 @@ namespace Dial.PlugIns.Standard.Offline.Tests
             Assert.All(databaseAccess.Articles, a => Assert.Equal("Indoor", a.Database.Label));
             Assert.Equal(new[] { "Europe", "North America" }, databaseAccess.Regions.Select(r => r.Name).OrderBy(n => n));
             Assert.Equal(3, databaseAccess.Groups["Group1"].Elements.Count);
+        }
+
+        [Fact]
+        public void StaysBusyWithoutAnnouncementWhenTheSearchTableCannotBeRead()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "BrokenCatalogue");
+            Directory.CreateDirectory(folder);
+            File.Copy(Path.Combine(Catalogues.Folder, "Indoor", "Catalogue.dxb"), Path.Combine(folder, "Catalogue.dxb"), true);
+            File.WriteAllText(Path.Combine(folder, "SearchTable.xml"), "<SearchTable");
+            var databaseAccess = DatabaseAccess.GetInstance();
+            var reads = 0;
+            Action onRead = () => reads++;
+            databaseAccess.ArticlesRead += onRead;
+            try
+            {
+                databaseAccess.InitializeSingleDatabaseAccess(new SearchTableLocationInformation { SearchTablePath = Path.Combine(folder, "SearchTable.xml"), DatabaseLabel = "Broken" }, Catalogues.Logging, Catalogues.Language);
+            }
+            finally
+            {
+                databaseAccess.ArticlesRead -= onRead;
+            }
+
+            Assert.Equal(0, reads);
+            Assert.True(databaseAccess.IsBusy);
+            Assert.Empty(databaseAccess.Articles);
         }
 
         [Fact]

@@ -17,7 +17,6 @@ namespace Dial.Infrastructure.Logging
         /// <summary>Writes one entry; the exception may be null.</summary>
         void Log(LogLevel level, string message, Exception exception);
         void Debug(string message);
-        void Info(string message);
         void Warning(string message);
         void Error(string message);
         void Error(Exception exception, string message);
@@ -37,7 +36,6 @@ namespace Dial.Infrastructure.Logging
     {
         public abstract void Log(LogLevel level, string message, Exception exception);
         public void Debug(string message) => Log(LogLevel.Debug, message, null);
-        public void Info(string message) => Log(LogLevel.Info, message, null);
         public void Warning(string message) => Log(LogLevel.Warning, message, null);
         public void Error(string message) => Log(LogLevel.Error, message, null);
         public void Error(Exception exception, string message) => Log(LogLevel.Error, message, exception);
