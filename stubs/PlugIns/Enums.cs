@@ -5,8 +5,6 @@ namespace Dial.PlugIns.Models.Enums
     {
         None,
         EmergencyLighting,
-        SafetyLighting,
-        EscapeRouteLighting,
-        AntiPanicLighting
+        EscapeRouteLighting
     }
 }
