@@ -1,5 +1,5 @@
 // Stand-in for the search back end's specification filter (Dial.PlugIns.Backend.ArticleSearch.Filter):
-// a plain stand-in that keeps the articles matching every criterion of a SearchCriteria.
+// a small working replacement that keeps the articles matching every criterion of a SearchCriteria.
 using System.Collections.Generic;
 using System.Linq;
 using Dial.PlugIns.Models.Queries;
@@ -13,7 +13,8 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Filter
         /// The articles matching all criteria, in input order. A criterion that is null, empty,
         /// "-" or an open range filters nothing; a list matches when the article has any of the
         /// selected values; ranges are inclusive. Articles without a colour temperature pass the
-        /// colour temperature range; Cri keeps articles with a lamp of at least that index.
+        /// colour temperature range; articles without a dimension (0) fail a bounded dimension range;
+        /// Cri keeps articles with a lamp of at least that index.
         /// </summary>
         public List<Article> FilterArticles(List<Article> articles, SearchCriteria criteria)
         {
@@ -36,9 +37,9 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Filter
                    && AnyOf(c.ProductType, new[] { a.ProductType })
                    && AnyOf(c.Application, a.Applications)
                    && AnyOf(c.MountingType, a.MountingTypes.Select(m => m.MountingType))
-                   && In(c.InstallationLength, a.InstallationLength)
-                   && In(c.InstallationWidth, a.InstallationWidth)
-                   && In(c.InstallationDepth, a.InstallationDepth)
+                   && Dimension(c.InstallationLength, a.InstallationLength)
+                   && Dimension(c.InstallationWidth, a.InstallationWidth)
+                   && Dimension(c.InstallationDepth, a.InstallationDepth)
                    && AnyOf(c.LampType, lamps.Select(l => l.LampType))
                    && AnyOf(c.Socket, ArticleValues.Sockets(a))
                    && In(c.TotalPower, a.Power)
@@ -50,9 +51,9 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Filter
                    && AnyOf(c.DcLightDistribution, new[] { a.LightDistribution })
                    && AnyOf(c.LightDistributionType, new[] { a.LightDistributionType })
                    && AnyOf(c.Shape, new[] { a.Shape })
-                   && In(c.Length, a.Length)
-                   && In(c.Width, a.Width)
-                   && In(c.Height, a.Height)
+                   && Dimension(c.Length, a.Length)
+                   && Dimension(c.Width, a.Width)
+                   && Dimension(c.Height, a.Height)
                    && OneOf(c.Ip, new[] { a.Ip })
                    && OneOf(c.Ik, new[] { a.Ik })
                    && AnyOf(c.Label, a.Labels)
@@ -69,6 +70,10 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Filter
 
         private static bool In(Range range, double value) =>
             range == null || ((range.Min == null || value >= range.Min) && (range.Max == null || value <= range.Max));
+
+        // 0 means the article has no such dimension: it matches only while no bound is set.
+        private static bool Dimension(Range range, double value) =>
+            In(range, value) && (value > 0 || range == null || (range.Min == null && range.Max == null));
 
         private static bool In(Range<double> range, double value) =>
             range == null || (value >= range.Min && value <= range.Max);
