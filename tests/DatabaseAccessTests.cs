@@ -62,6 +62,21 @@ namespace Dial.PlugIns.Standard.Offline.Tests
         }
 
         [Fact]
+        public void LabelsTheArticlesWithTheCatalogueFolderNameSoTheirPicturesAreFound()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "Indoor 2024");
+            Directory.CreateDirectory(Path.Combine(folder, "Files"));
+            foreach (var file in Directory.GetFiles(Path.Combine(Catalogues.Folder, "Indoor"), "*", SearchOption.AllDirectories))
+            {
+                File.Copy(file, Path.Combine(folder, file.Substring(Path.Combine(Catalogues.Folder, "Indoor").Length + 1)), true);
+            }
+            var databaseAccess = DatabaseAccess.GetInstance();
+            databaseAccess.InitializeSingleDatabaseAccess(new SearchTableLocationInformation { SearchTablePath = Path.Combine(folder, "SearchTable.xml"), DatabaseLabel = "Indoor 2024" }, Catalogues.Logging, Catalogues.Language);
+
+            Assert.All(databaseAccess.Articles, a => Assert.NotNull(databaseAccess.LoadImageFile(a.Picture, a.Database.Label)));
+        }
+
+        [Fact]
         public void LoadsBothCataloguesAndMergesGroupElementsOfTheSameName()
         {
             var databaseAccess = DatabaseAccess.GetInstance();

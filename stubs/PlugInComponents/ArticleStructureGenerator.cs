@@ -1,8 +1,8 @@
 // Stand-in for the plug-in components' search table reader (Dial.PlugInComponents.
 // ArticleStructureGenerator): reads a catalogue's search table (plain XML) into the article model
-// with its regions and groups.
+// with its regions and groups. The database label is the name of the search table's folder.
 //
-// <SearchTable Label="Indoor">
+// <SearchTable>
 //   <Group Key="Group1">
 //     <Element NodeId="5001" Name="Downlights" SortNo="1" Picture="9051" Description="…"/>
 //   </Group>
@@ -21,6 +21,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Dial.PlugIns.Models.Enums;
@@ -35,11 +36,13 @@ namespace Dial.PlugInComponents
         private const int GroupCount = 20;
 
         private readonly XElement _root;
+        private readonly string _databaseLabel;
 
         /// <summary>Loads the search table; a missing or malformed file throws.</summary>
         public ArticleStructureGenerator(string searchTablePath)
         {
             _root = XDocument.Load(searchTablePath).Root;
+            _databaseLabel = Path.GetFileName(Path.GetDirectoryName(Path.GetFullPath(searchTablePath)));
             if (_root == null || _root.Name != "SearchTable")
                 throw new FormatException("Not a search table: " + searchTablePath);
         }
@@ -62,7 +65,7 @@ namespace Dial.PlugInComponents
             Articles.Clear();
             Regions.Clear();
             Groups.Clear();
-            var database = new Database { Label = (string)_root.Attribute("Label") };
+            var database = new Database { Label = _databaseLabel };
 
             for (int i = 1; i <= GroupCount; i++)
                 Groups["Group" + i] = new Group { Name = "Group" + i };
