@@ -1,5 +1,6 @@
 // Stand-in for the IES TM-33 export library (Dial.IESTM33): writes one IES TM-33-like XML file per
-// lamp of a luminaire. The elements are a plain subset, not the full TM-33 schema.
+// lamp of a luminaire. A plain stand-in: the elements are a plain subset, not the full TM-33 schema,
+// and the light distribution file is embedded, not converted.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;

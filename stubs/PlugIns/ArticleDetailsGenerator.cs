@@ -1,5 +1,5 @@
 // Stand-in for the search back end's article details (Dial.PlugIns.Backend.ArticleDetails): a
-// plain stand-in listing an article's data as label → value, in English.
+// small working replacement listing an article's data as label → value, in English.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

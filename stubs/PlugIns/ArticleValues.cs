@@ -1,6 +1,6 @@
 // Part of the search back end stand-in (Dial.PlugIns.Backend): the per-article values that the
 // product information, the filter, the sorter and the details derive from, so that all of them
-// agree. Plain stand-in code.
+// agree. A small working replacement.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;

@@ -1,5 +1,5 @@
 // Stand-in for the search back end's data correction (Dial.PlugIns.Backend.DataCorrection): a
-// plain stand-in that completes and tidies the articles read from the search tables.
+// small working replacement that completes and tidies the articles read from the search tables.
 using System.Collections.Generic;
 using System.Linq;
 using Dial.PlugInComponents.Model;

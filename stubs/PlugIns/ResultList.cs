@@ -1,5 +1,5 @@
-// Stand-in for the search back end's result list (Dial.PlugIns.Backend.ResultList): a plain
-// stand-in that sorts articles and converts them to result list entries.
+// Stand-in for the search back end's result list (Dial.PlugIns.Backend.ResultList): a small
+// working replacement that sorts articles and converts them to result list entries.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the search back end's result list models (Dial.PlugIns.Models): a plain stand-in
+// Stand-in for the search back end's result list models (Dial.PlugIns.Models): a small working replacement
 // for the list entry of an article and the sort orders the result list offers.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the search back end's query and filter models (Dial.PlugIns.Models.Queries,
-// Dial.PlugIns.Models.Filter): a plain stand-in holding the user's criteria and the values the
+// Dial.PlugIns.Models.Filter): a small working replacement holding the user's criteria and the values the
 // filter panel offers. Plain data only.
 using System.Collections.Generic;
 using System.Linq;

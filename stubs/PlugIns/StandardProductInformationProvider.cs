@@ -1,5 +1,5 @@
 // Stand-in for the search back end's product information (Dial.PlugIns.Backend.ArticleSearch.Queries):
-// a plain stand-in that collects, from a list of articles, the values the filter panel offers.
+// a small working replacement that collects, from a list of articles, the values the filter panel offers.
 using System;
 using System.Collections.Generic;
 using System.Linq;

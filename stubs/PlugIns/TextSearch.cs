@@ -1,5 +1,5 @@
 // Stand-in for the search back end's free-text search (Dial.PlugIns.Backend.ArticleSearch): a
-// plain stand-in matching words against the article's texts.
+// small working replacement matching words against the article's texts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
