@@ -168,6 +168,7 @@ namespace Dial.PlugIns.Standard.Offline.DataAccess
         {
             // A named mutex is system-wide. It serialises the appends to the shared lists and the
             // counter, which can run from parallel loads.
+            bool allLoaded = false;
             using (Mutex m = new Mutex(false, nameof(LoadProducts)))
             {
                 bool hasHandle = false;
@@ -180,6 +181,7 @@ namespace Dial.PlugIns.Standard.Offline.DataAccess
                     MergeGroups(articleStructureGenerator.Groups);
 
                     _nrLoadedDatabases += 1;
+                    allLoaded = _nrLoadedDatabases == _nrDatabases;
                 }
                 catch (Exception e)
                 {
@@ -192,9 +194,9 @@ namespace Dial.PlugIns.Standard.Offline.DataAccess
                 }
             }
 
-            // Correction and ArticlesRead happen once, after the last expected database has
-            // loaded. They then see the merged article list of all databases.
-            if (_nrLoadedDatabases == _nrDatabases)
+            // Correction and ArticlesRead happen once, in the call that loaded the last expected
+            // database. They then see the merged article list of all databases.
+            if (allLoaded)
             {
                 new DataCorrector().CorrectArticleInfos(Articles);
 
