@@ -54,18 +54,25 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
 
         /// <summary>
         /// Rows are built on a worker thread. When called from the UI thread, the assignment and
-        /// selection after the await run on it again. Exceptions are not seen by the caller.
+        /// selection after the await run on it again. Exceptions are not seen by the caller. Rows
+        /// that a later call has overtaken are dropped.
         /// </summary>
         public override async void ShowArticles(List<Article> articles)
         {
             _articleStructureArticles = articles;
-            Articles = await Task.Run(() =>
+            var rows = await Task.Run(() =>
             {
                 return articles.Select(article =>
                 {
                     return new DataGridViewArticle(article);
                 }).ToList();
             });
+            if (_articleStructureArticles != articles)
+            {
+                return;
+            }
+
+            Articles = rows;
 
             // An empty list leaves SelectedItem unchanged.
             if (Articles.Any())

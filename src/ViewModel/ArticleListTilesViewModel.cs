@@ -50,18 +50,24 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
 
         /// <summary>
         /// Conversion runs on a worker thread. The selection and notification updates after the
-        /// await apply to the new list.
+        /// await apply to the new list. A conversion that a later call has overtaken is dropped.
         /// </summary>
         public override async void ShowArticles(List<Article> articles)
         {
             _articleStructureArticles = articles;
-            Articles = await Task.Run(() =>
+            var converted = await Task.Run(() =>
             {
                 return articles.Select(article =>
                 {
                     return new ExtendedResultListArticle(_articleConverter.ConvertArticle(article), article);
                 }).ToList();
             });
+            if (_articleStructureArticles != articles)
+            {
+                return;
+            }
+
+            Articles = converted;
 
             if (Articles.Any())
             {
