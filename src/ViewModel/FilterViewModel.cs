@@ -699,7 +699,7 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
 
         /// <summary>
         /// Reads only _searchPossibilities and the configuration, never the selections. It must run
-        /// after every change of scope so that sections without data stay hidden.
+        /// after every change of scope so that exactly the sections with data are shown.
         /// </summary>
         private void HideEmptyFilters()
         {
@@ -730,17 +730,11 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
             // result. Applications need only one. The section collapses only when both are hidden.
             ProductTypesVisibility = _searchPossibilities.ProductTypes.Count() > 1 ? Visibility.Visible : Visibility.Collapsed;
             ApplicationsVisibility = _searchPossibilities.Applications.Count() > 0 ? Visibility.Visible : Visibility.Collapsed;
-            if (ProductTypesVisibility == Visibility.Collapsed && ApplicationsVisibility == Visibility.Collapsed)
-            {
-                ApplicationAreaExpanderVisibility = Visibility.Collapsed;
-            }
+            ApplicationAreaExpanderVisibility = ProductTypesVisibility == Visibility.Collapsed && ApplicationsVisibility == Visibility.Collapsed ? Visibility.Collapsed : Visibility.Visible;
 
             MountingTypesVisibility = _searchPossibilities.MountingTypes.Count() > 0 ? Visibility.Visible : Visibility.Collapsed;
             InstallationDimensionsVisibility = InstallationDimensionsFilled() ? Visibility.Visible : Visibility.Collapsed;
-            if (MountingTypesVisibility == Visibility.Collapsed && InstallationDimensionsVisibility == Visibility.Collapsed)
-            {
-                MountingExpanderVisibility = Visibility.Collapsed;
-            }
+            MountingExpanderVisibility = MountingTypesVisibility == Visibility.Collapsed && InstallationDimensionsVisibility == Visibility.Collapsed ? Visibility.Collapsed : Visibility.Visible;
 
             LampTypeExpanderVisibility = _searchPossibilities.LampTypes.Count() > 0 ? Visibility.Visible : Visibility.Collapsed;
 
@@ -750,33 +744,26 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
 
             LightDistributionsVisibility = _searchPossibilities.LightDistributions.Count() > 0 ? Visibility.Visible : Visibility.Collapsed;
             LightDistributionTypesVisibility = _searchPossibilities.LightDistributionTypes.Count() > 0 ? Visibility.Visible : Visibility.Collapsed;
-            if (LightDistributionsVisibility == Visibility.Collapsed && LightDistributionTypesVisibility == Visibility.Collapsed)
-            {
-                LightDistributionExpanderVisibility = Visibility.Collapsed;
-            }
+            LightDistributionExpanderVisibility = LightDistributionsVisibility == Visibility.Collapsed && LightDistributionTypesVisibility == Visibility.Collapsed ? Visibility.Collapsed : Visibility.Visible;
 
             ShapesVisibility = _searchPossibilities.Shapes.Count() > 0 ? Visibility.Visible : Visibility.Collapsed;
             DimensionsVisibility = DimensionsFilled() ? Visibility.Visible : Visibility.Collapsed;
-            if (ShapesVisibility == Visibility.Collapsed && DimensionsVisibility == Visibility.Collapsed)
-            {
-                ShapeAndDimensionsExpanderVisibility = Visibility.Collapsed;
-            }
+            ShapeAndDimensionsExpanderVisibility = ShapesVisibility == Visibility.Collapsed && DimensionsVisibility == Visibility.Collapsed ? Visibility.Collapsed : Visibility.Visible;
 
             IpVisibility = _searchPossibilities.Ip.Any() ? Visibility.Visible : Visibility.Collapsed;
             IkVisibility = _searchPossibilities.Ik.Any() ? Visibility.Visible : Visibility.Collapsed;
             LabelsVisibility = _searchPossibilities.Labels.Any() ? Visibility.Visible : Visibility.Collapsed;
-            if (IpVisibility == Visibility.Collapsed && IkVisibility == Visibility.Collapsed && LabelsVisibility == Visibility.Collapsed)
-            {
-                SafetyExpanderVisibility = Visibility.Collapsed;
-            }
+            SafetyExpanderVisibility = IpVisibility == Visibility.Collapsed && IkVisibility == Visibility.Collapsed && LabelsVisibility == Visibility.Collapsed ? Visibility.Collapsed : Visibility.Visible;
 
             // Emergency options likewise need more than one entry before they can narrow anything.
             EmergencyLightingVisibility = _searchPossibilities.EmergencyLighting.Count > 1 ? Visibility.Visible : Visibility.Collapsed;
             EmergencyPowerSupplyVisibility = _searchPossibilities.EmergencyPowerSupplies.Count() > 1 ? Visibility.Visible : Visibility.Collapsed;
-            if (EmergencyLightingVisibility == Visibility.Collapsed && EmergencyPowerSupplyVisibility == Visibility.Collapsed)
-            {
-                EmergencyExpanderVisibility = Visibility.Collapsed;
-            }
+            EmergencyExpanderVisibility = EmergencyLightingVisibility == Visibility.Collapsed && EmergencyPowerSupplyVisibility == Visibility.Collapsed ? Visibility.Collapsed : Visibility.Visible;
+
+            // The visibilities and the efficacy and CRI limits raise no notification of their own,
+            // and a lower bound loaded above the old upper one held its notification back. An
+            // empty name tells the view to read every property again.
+            RaisePropertyChanged(string.Empty);
         }
 
         private bool InstallationDimensionsFilled()
