@@ -51,15 +51,23 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
                 RaisePropertyChanged(() => ArticlePicture);
             }
         }
-        public Visibility Picture2Visibility { get; set; }
-        public Visibility Picture3Visibility { get; set; }
-        public Visibility Picture4Visibility { get; set; }
-        public Visibility ThumbnailVisibility { get; set; }
+        private Visibility _picture2Visibility;
+        public Visibility Picture2Visibility { get => _picture2Visibility; set { _picture2Visibility = value; RaisePropertyChanged(() => Picture2Visibility); } }
+        private Visibility _picture3Visibility;
+        public Visibility Picture3Visibility { get => _picture3Visibility; set { _picture3Visibility = value; RaisePropertyChanged(() => Picture3Visibility); } }
+        private Visibility _picture4Visibility;
+        public Visibility Picture4Visibility { get => _picture4Visibility; set { _picture4Visibility = value; RaisePropertyChanged(() => Picture4Visibility); } }
+        private Visibility _thumbnailVisibility;
+        public Visibility ThumbnailVisibility { get => _thumbnailVisibility; set { _thumbnailVisibility = value; RaisePropertyChanged(() => ThumbnailVisibility); } }
 
-        public ImageSource Picture1 { get; set; }
-        public ImageSource Picture2 { get; set; }
-        public ImageSource Picture3 { get; set; }
-        public ImageSource Picture4 { get; set; }
+        private ImageSource _picture1;
+        public ImageSource Picture1 { get => _picture1; set { _picture1 = value; RaisePropertyChanged(() => Picture1); } }
+        private ImageSource _picture2;
+        public ImageSource Picture2 { get => _picture2; set { _picture2 = value; RaisePropertyChanged(() => Picture2); } }
+        private ImageSource _picture3;
+        public ImageSource Picture3 { get => _picture3; set { _picture3 = value; RaisePropertyChanged(() => Picture3); } }
+        private ImageSource _picture4;
+        public ImageSource Picture4 { get => _picture4; set { _picture4 = value; RaisePropertyChanged(() => Picture4); } }
 
         #endregion
 
@@ -110,6 +118,12 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
             ArticlePicture = LoadPicture(article.Picture);
             _picture1Id = _selectedPictureId = article.Picture;
             Picture1 = ArticlePicture;
+
+            // The slots and ids of the previous article are cleared first, so only this article's
+            // extra pictures are shown below.
+            _picture2Id = _picture3Id = _picture4Id = 0;
+            Picture2 = Picture3 = Picture4 = null;
+            Picture2Visibility = Picture3Visibility = Picture4Visibility = Visibility.Collapsed;
 
             var additionalPictureIds = new List<int>();
 
