@@ -220,7 +220,9 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
             }
             else
             {
+                // Like the region's elements, only elements that some article uses get a tile.
                 orderedItems = _databaseAccess.Groups[_level1GroupKey].Elements
+                    .Where(e => e.UsedInArticles.Any())
                     .OrderBy(e => e.SortNo)
                     .ThenBy(e => e.Name)
                     .Select(e => new PictureSearchItem(e));
@@ -260,9 +262,12 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
             //nach aktueller region filtern
             if (_regionController.SelectedRegion != Translations.Region)
             {
+                // The region's article must also be in the selected level-1 element, as LoadArticles
+                // lists only such articles.
                 gruppenEomeente = gruppenEomeente
                     .Where(e => e.UsedInArticles.Any(a =>
-                        a.Regions.Any(r => r.Name.Equals(_regionController.SelectedRegion)))).ToList();
+                        a.Regions.Any(r => r.Name.Equals(_regionController.SelectedRegion))
+                        && a.Groups[_level1GroupKey].Elements.Any(x => x.Value.Name.Equals(_selectedItemLevel1)))).ToList();
             }
 
             // This keeps only elements with at least one article in the selected level-1 element,
@@ -561,20 +566,28 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
         private List<BaseArticle> GetProductsFromGroup(GroupElement groupElement)
         {
             // On level 1, the summary covers every article of the element. On deeper levels, it
-            // covers only articles that also belong to the selected level-1 element.
+            // covers only articles that also belong to the selected level-1 element. With a region
+            // chosen, both count only that region's articles, as the tiles and the list do.
             if (_level == 1)
             {
-                return groupElement.UsedInArticles;
+                return groupElement.UsedInArticles.Where(IsInSelectedRegion).ToList();
             }
 
             if (_level > 1)
             {
                 return _databaseAccess.Groups[_level2GroupKey].Elements.First(e => e.NodeId == groupElement.NodeId)
                     .UsedInArticles
-                    .Where(a => a.Groups[_level1GroupKey].Elements.Any(e => e.Value.Name.Equals(_selectedItemLevel1))).ToList();
+                    .Where(a => a.Groups[_level1GroupKey].Elements.Any(e => e.Value.Name.Equals(_selectedItemLevel1)))
+                    .Where(IsInSelectedRegion).ToList();
             }
 
             return new List<BaseArticle>();
+        }
+
+        private bool IsInSelectedRegion(BaseArticle article)
+        {
+            return _regionController.SelectedRegion == Translations.Region
+                || article.Regions.Any(r => r.Name.Equals(_regionController.SelectedRegion));
         }
 
         /// <summary>
