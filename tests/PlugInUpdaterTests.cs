@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
@@ -29,7 +30,11 @@ namespace Dial.PlugIns.Standard.Offline.Tests
                 // The updater program is not beside the test runner; the XML is written before it is started.
             }
 
-            var entries = XDocument.Load(xmlFile).Descendants("Database").ToList();
+            var document = XDocument.Load(xmlFile);
+            // The updater restarts the running program with its arguments, not with the library's path and its own path as an argument.
+            Assert.NotEqual(typeof(PlugInUpdater).Assembly.Location, (string)document.Root.Element("CatalogueExecutablePath"));
+            Assert.Equal(string.Join(" ", Environment.GetCommandLineArgs().Skip(1).Select(a => "\"" + a + "\"")), (string)document.Root.Element("CatalogueStartupArguments"));
+            var entries = document.Descendants("Database").ToList();
             Assert.Equal(new[] { "Indoor", "Outdoor" }, entries.Select(e => (string)e.Element("UpdateLabel")));
             Assert.Equal(Path.Combine(Catalogues.Folder, "Outdoor", "Catalogue.dxb"), (string)entries[1].Element("DatabasePath"));
             Assert.EndsWith("/NorthwindLighting/Outdoor/CatalogueDatabaseUpdateIndex.bin", (string)entries[1].Element("CatalogueDatabaseUpdateIndexUrl"));

@@ -161,7 +161,7 @@ namespace Dial.PlugIns.Standard.Offline.Updater
             MessageBoxButton buttons = MessageBoxButton.YesNo;
             MessageBoxImage icon = MessageBoxImage.Question;
 
-            MessageBoxResult result = MessageBox.Show(title, message, buttons, icon);
+            MessageBoxResult result = MessageBox.Show(message, title, buttons, icon);
 
             if (result == MessageBoxResult.Yes)
             {
@@ -174,9 +174,10 @@ namespace Dial.PlugIns.Standard.Offline.Updater
         /// </summary>
         public void UpdateAll()
         {
-            string[] commandLineArgumentsWithoutUpdate = Environment.GetCommandLineArgs();
+            // The first entry is the program's own path, which the updater starts separately.
+            string[] commandLineArgumentsWithoutUpdate = Environment.GetCommandLineArgs().Skip(1).ToArray();
             string aggregatedCommandLineArguments = commandLineArgumentsWithoutUpdate.Any()
-                ? commandLineArgumentsWithoutUpdate.Aggregate((cur, nxt) => cur + " \"" + nxt + "\"")
+                ? commandLineArgumentsWithoutUpdate.Select(x => "\"" + x + "\"").Aggregate((cur, nxt) => cur + " " + nxt)
                 : string.Empty;
             var catalogueUpdateIndex = "http://www.catalogue-updates.example/" + _manufacturerOpkName + "/CatalogueUpdateInformation.bin";
 
@@ -190,7 +191,7 @@ namespace Dial.PlugIns.Standard.Offline.Updater
 
             var databaseUpdateInformation = new UpdateInformation()
             {
-                CatalogueExecutablePath = Assembly.GetExecutingAssembly().Location,
+                CatalogueExecutablePath = Process.GetCurrentProcess().MainModule.FileName,
                 CatalogueStartupArguments = aggregatedCommandLineArguments,
                 CatalogueUpdateInformationUrl = catalogueUpdateIndex,
                 DatabaseUpdateInformation = databaseUpdateInformations,

@@ -41,8 +41,8 @@ namespace Dial.PlugInComponents.Translations
         public static string MoreThanTenArticlesAreSelectedToExportPhotometry =>
             "More than ten articles are selected for export. This may take a while. Do you want to continue?";
         public static string CantExportDatasheet => "The data sheet could not be exported.";
-        public static string UpdateAvailable => "Update available";
-        public static string OneOrMoreUpdatesAvailable => "One or more catalogue updates are available. Do you want to update now?";
+        public static string UpdateAvailable => "A catalogue update is available. Do you want to update now?";
+        public static string OneOrMoreUpdatesAvailable => "One or more updates available";
 
         // Photometry export dialog
         public static string ExportPhotometry => "Export photometry";
