@@ -111,7 +111,7 @@ namespace Dial.PlugIns.Standard.Offline.Model
         {
             if (article?.Equipments?.FirstOrDefault()?.Lamps != null && article.Equipments.FirstOrDefault().Lamps.Any())
             {
-                if (int.TryParse(this.GetDefaultEquipmentLamp(article).ColorTemperature, out int cct) && cct > 0)
+                if (int.TryParse(this.GetDefaultEquipmentLamp(article)?.ColorTemperature, out int cct) && cct > 0)
                 {
                     this.Cct = cct;
                 }
@@ -122,7 +122,7 @@ namespace Dial.PlugIns.Standard.Offline.Model
         {
             if (article.Equipments.Any(e => e.SortNo == 0))
             {
-                return article.Equipments.First(e => e.SortNo == 0).Lamps.First();
+                return article.Equipments.First(e => e.SortNo == 0).Lamps.FirstOrDefault();
             }
 
             return article.Equipments.First().Lamps.First();

@@ -211,7 +211,7 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
 
         private void NavigateToSpecificationSearch()
         {
-            var viewModel = ViewModels.First(x => x.ViewModel is ArticleSearchViewModel);
+            var viewModel = ViewModels.First(x => x.ViewModel == _articleSearch);
             var index = ViewModels.IndexOf(viewModel);
             // false skips ResetSearchMode, which would discard the text search results just shown.
             LoadViewModel(viewModel.ViewModel, index, false);
